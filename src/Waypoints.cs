@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class Waypoints : MonoBehaviour {
+
+    /// <summary>
+    /// Data only: the array must be filled in the Inspector.
+    /// </summary>
+    public Transform[] waypoints;
+}
