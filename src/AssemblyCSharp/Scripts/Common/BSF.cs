@@ -10,13 +10,13 @@ public static class BSF
         /// </summary>
         public static byte[] Key = Guid.NewGuid().ToByteArray();
  
-        public static string Encode(string value)
+        public static string Encode(this string value)
         {
             byte[] bytes = Encode(Encoding.UTF8.GetBytes(value), Key);
             return Convert.ToBase64String(bytes);
         }
  
-        public static string Decode(string value)
+        public static string Decode(this string value)
         {
             byte[] bytes = Encode(Convert.FromBase64String(value), Key);
             return Encoding.UTF8.GetString(bytes);
