@@ -66,7 +66,7 @@ namespace UnityEngine
 	{
 		public static string version
 		{
-			get { return Assembly.GetEntryAssembly()?.GetName().Version?.ToString(); }
+			get { return Assembly.GetEntryAssembly()?.GetName().Version?.ToString(2); }
 		}
 
 		/// <summary>Every active script gets OnDisable, and the frames stop.</summary>
