@@ -85,6 +85,12 @@ public static class Host
 		}
 		s.AppendLine("buttons: " + string.Join(", ", Object.FindObjectsOfType<Button>().Select(b =>
 			b.name + (b.interactable ? string.Empty : " (locked)") + (b.colors.normalColor == Color.white ? string.Empty : " (" + ColorName(b.colors.normalColor) + ")"))));
+		string map = string.Join(", ", Object.FindObjectsOfType<SpriteRenderer>().Select(r =>
+			r.name + " " + (Vector2)r.transform.position + (r.color == Color.white ? string.Empty : " " + ColorName(r.color))));
+		if (map.Length > 0)
+		{
+			s.AppendLine("map: " + map);
+		}
 		foreach (AudioSource audio in Object.FindObjectsOfType<AudioSource>().Where(a => a.isPlaying))
 		{
 			s.AppendLine("sound: " + audio.clip.name);

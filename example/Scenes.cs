@@ -109,19 +109,130 @@ public static class Scenes
 		Button("ExitApp", noConnection, noConnection.AddComponent<PanelNotConnectionManager>().ExitApp);
 	}
 
+	/// <summary>
+	/// A level: the road from the spawn point to the headquarters, platforms beside it, a brick and
+	/// a rock where shots pass, the waves (level 2 has more) and the HUD.
+	/// </summary>
 	public static void Level(int scene)
 	{
-		MakeGame();
+		var game = MakeGame();
+		var canvas = Make("Canvas");
+		var ui = canvas.AddComponent<GameUI>();
+		ui.time_scale_text = Label("speed", canvas);
+		ui.current_wave = Label("wave", canvas);
+		ui.gold = Label("gold", canvas);
+		ui.base_health = Label("hq", canvas);
+		Button("Speed", canvas, ui.ClickTimeScale);
+		var pause = Button("Pause", canvas, ui.ClickPause).gameObject;
+		ui.imagePause = Make("pause icon", pause).AddComponent<Image>();
+		ui.imagePlay = Make("play icon", pause, false).AddComponent<Image>();
+		Button("Menu", canvas, ui.ClickMenu);
+		ui.panelBackToMainMenu = Make("MenuPanel", canvas);
+		Button("Continue", ui.panelBackToMainMenu, ui.ClickContinue);
+		Button("Restart", ui.panelBackToMainMenu, ui.ClickRestart);
+		Button("MainMenu", ui.panelBackToMainMenu, ui.ClickBackToMainMenu);
+		ui.panelWinLose = Make("EndPanel", canvas);
+		ui.win_lose_text = Label("result", ui.panelWinLose);
+		ui.reward_stars = Label("reward", ui.panelWinLose);
+		Button("EndRestart", ui.panelWinLose, ui.ClickRestart);
+		Button("EndMainMenu", ui.panelWinLose, ui.ClickBackToMainMenu);
+		ui.panelLoadScreen = Make("LoadScreen", canvas);
+		Label("loading", ui.panelLoadScreen).text = "LOADING";
+		foreach (TypeTower type in Enum.GetValues(typeof(TypeTower)))
+		{
+			var button = Button(type.ToString(), canvas);
+			var build = button.gameObject.AddComponent<TowerButtonGUI>();
+			build.type_tower = type;
+			build.clipClick = AudioClip.Create("click", 11025, 1, 44100, false);
+			build.clipErrorClick = AudioClip.Create("error", 11025, 1, 44100, false);
+			button.onClick.AddListener(build.Click);
+		}
+
+		var road = Make("Road").AddComponent<Waypoints>();
+		var points = new[] { new Vector3(-7f, 0f, 0f), new Vector3(-1f, 0f, 0f), new Vector3(-1f, 4f, 0f), new Vector3(5f, 4f, 0f) };
+		road.waypoints = new Transform[points.Length];
+		for (int i = 0; i < points.Length; i++)
+		{
+			road.waypoints[i] = Make("waypoint " + i, road.gameObject).transform;
+			road.waypoints[i].position = points[i];
+		}
+
+		var hq = Make("HQ").AddComponent<HeadquatersAI>();
+		hq.gameObject.tag = "headquaters";
+		hq.transform.position = points[points.Length - 1];
+		hq.health = 2000f;
+		hq.smallSmoke = Make("small smoke", hq.gameObject).AddComponent<ParticleSystem>();
+		hq.nuclearSmoke = Make("nuclear smoke", hq.gameObject).AddComponent<ParticleSystem>();
+		hq.detonation = Make("detonation", hq.gameObject).AddComponent<ParticleSystem>();
+		hq.detonation.main.duration = 1f;
+
+		Platform("P1", new Vector3(-4f, 1.2f, 0f));
+		Platform("P2", new Vector3(1f, 2f, 0f));
+		Platform("P3", new Vector3(-4f, -2.2f, 0f));
+		Platform("P4", new Vector3(2f, 6f, 0f));
+		Obstacle("Brick", "brick", brickLayer, new Vector3(-4f, -1.1f, 0f));
+		Obstacle("Rock", "rock", rockLayer, new Vector3(2f, 5f, 0f));
+
+		var bullet = game.prefabLAV.GetComponent<TowerAI>().ammo;
+		var shell = game.prefabT90.GetComponent<TowerAI>().ammo;
+		var rocket = game.prefabMamontD.GetComponent<TowerAI>().ammo;
+		var spawner = Make("Spawner").AddComponent<SpawnManager>();
+		spawner.waypoints = road.gameObject;
+		spawner.prefJeepMG = Enemy("JEEP_MG", 200f, 5f, 20f, 2f, 60f, 1f, 100, 500f, bullet);
+		spawner.prefTankKrestovik = Enemy("TANK_KRESTOVIK", 250f, 20f, 60f, 2.5f, 12f, 0.7f, 300, 1000f, shell);
+		spawner.prefJeepRocket = Enemy("JEEP_ROCKET", 250f, 5f, 100f, 3f, 10f, 1f, 150, 500f, rocket);
+		var spawnPoint = Make("SpawnPoint");
+		spawnPoint.transform.position = points[0];
+		spawnPoint.AddComponent<SpawnPointManager>().portal = Make("Portal", spawnPoint, false);
+		spawnPoint.GetComponent<SpawnPointManager>().portal.AddComponent<SpriteRenderer>();
+		spawner.spawnPoint = spawnPoint.transform;
+		spawner.waves = scene == 1
+			? new[] { Wave(spawner, 1, 6f, 2, 0, 0), Wave(spawner, 2, 8f, 1, 1, 0) }
+			: new[] { Wave(spawner, 1, 6f, 2, 0, 0), Wave(spawner, 2, 8f, 3, 0, 1), Wave(spawner, 3, 10f, 2, 2, 2) };
+	}
+
+	static GameObject Wave(SpawnManager spawner, int number, float time, int jeeps, int tanks, int rocketJeeps)
+	{
+		var wave = Make("Wave" + number, spawner.gameObject).AddComponent<SpawnWave>();
+		wave.timeSpawn = time;
+		wave.amountJeepMG = jeeps;
+		wave.amountTankKrestovik = tanks;
+		wave.amountJeepRocket = rocketJeeps;
+		return wave.gameObject;
+	}
+
+	static GameObject Enemy(string name, float health, float armor, float damage, float distance, float rate, float speed, int gold, float toHq, GameObject ammo)
+	{
+		var enemy = Unit<EnemiesAI>(name, "enemy", enemyLayer, ammo, towerLayer, brickLayer, rockLayer);
+		enemy.health = health;
+		enemy.armor = armor;
+		enemy.damage = damage;
+		enemy.max_attack_distance = distance;
+		enemy.shots_per_minute = rate;
+		enemy.speed_move = speed;
+		enemy.cost_destroy = gold;
+		enemy.damage_to_hq = toHq;
+		return enemy.gameObject;
+	}
+
+	static void Obstacle(string name, string tag, int layer, Vector3 position)
+	{
+		var obstacle = Make(name);
+		obstacle.tag = tag;
+		obstacle.layer = layer;
+		obstacle.transform.position = position;
+		obstacle.AddComponent<SpriteRenderer>();
+		obstacle.AddComponent<CircleCollider2D>().radius = 0.4f;
 	}
 
 	/// <summary>Game with the five tower prefabs and the platform prefab.</summary>
 	static Game MakeGame()
 	{
 		var game = Make("Game").AddComponent<Game>();
-		var bullet = Ammo<BulletAI>("bullet", 4f);
-		var shell = Ammo<WhizbangAI>("whizbang", 3f);
-		var rocket = Ammo<RocketAI>("rocket", 2.5f);
-		game.prefabLAV = Tower(TypeTower.LAV, 2000, 1000f, 10f, 50f, 2.5f, 120f, bullet);
+		var bullet = Ammo<BulletAI>("bullet", 8f);
+		var shell = Ammo<WhizbangAI>("whizbang", 6f);
+		var rocket = Ammo<RocketAI>("rocket", 5f);
+		game.prefabLAV = Tower(TypeTower.LAV, 2000, 1000f, 10f, 100f, 3f, 120f, bullet);
 		game.prefabT90 = Tower(TypeTower.T90, 4000, 2000f, 40f, 150f, 3f, 20f, shell);
 		game.prefabMamont = Tower(TypeTower.MAMONT, 5000, 3000f, 50f, 200f, 3f, 15f, shell);
 		game.prefabMamontD = Tower(TypeTower.MAMONT_D, 6000, 2500f, 45f, 120f, 3.5f, 30f, rocket);
@@ -140,7 +251,8 @@ public static class Scenes
 		tower.damage = damage;
 		tower.max_attack_distance = distance;
 		tower.shots_per_minute = rate;
-		tower.radius_range = Make("range circle", tower.gameObject);
+		tower.radius_range = Make("range circle", tower.gameObject, false);
+		tower.radius_range.AddComponent<SpriteRenderer>();
 		return tower.gameObject;
 	}
 
@@ -157,6 +269,7 @@ public static class Scenes
 		ai.gun_berel_end = Make("gun end", ai.turret);
 		ai.gun_berel_end.transform.position = new Vector3(0f, 0.35f, 0f);
 		ai.destroy_sprite = Make(name + " wreck", body);
+		ai.destroy_sprite.AddComponent<SpriteRenderer>();
 		ai.ammo = ammo;
 		foreach (int target in targets)
 		{
@@ -199,6 +312,7 @@ public static class Scenes
 		if (parent != null)
 		{
 			go.transform.parent = parent.transform;
+			go.transform.position = parent.transform.position;
 		}
 		go.SetActive(active);
 		return go;

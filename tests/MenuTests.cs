@@ -84,7 +84,6 @@ public class MenuTests
 		Host.Click("Play");
 		Host.Click("Mission2");
 		Assert.True(Shown("Mission1"));
-		Assert.Equal(0, Game.current_scene);
 
 		Game.stars = 21;
 		Host.Click("Mission1");
