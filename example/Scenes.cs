@@ -183,8 +183,9 @@ public static class Scenes
 		spawner.prefJeepRocket = Enemy("JEEP_ROCKET", 250f, 5f, 100f, 3f, 10f, 1f, 150, 500f, rocket);
 		var spawnPoint = Make("SpawnPoint");
 		spawnPoint.transform.position = points[0];
-		spawnPoint.AddComponent<SpawnPointManager>().portal = Make("Portal", spawnPoint, false);
-		spawnPoint.GetComponent<SpawnPointManager>().portal.AddComponent<SpriteRenderer>();
+		var portal = Make("Portal", spawnPoint, false);
+		portal.AddComponent<SpriteRenderer>();
+		spawnPoint.AddComponent<SpawnPointManager>().portal = portal;
 		spawner.spawnPoint = spawnPoint.transform;
 		spawner.waves = scene == 1
 			? new[] { Wave(spawner, 1, 6f, 2, 0, 0), Wave(spawner, 2, 8f, 1, 1, 0) }
@@ -203,12 +204,7 @@ public static class Scenes
 
 	static GameObject Enemy(string name, float health, float armor, float damage, float distance, float rate, float speed, int gold, float toHq, GameObject ammo)
 	{
-		var enemy = Unit<EnemiesAI>(name, "enemy", enemyLayer, ammo, towerLayer, brickLayer, rockLayer);
-		enemy.health = health;
-		enemy.armor = armor;
-		enemy.damage = damage;
-		enemy.max_attack_distance = distance;
-		enemy.shots_per_minute = rate;
+		var enemy = Unit<EnemiesAI>(name, "enemy", enemyLayer, towerLayer, ammo, health, armor, damage, distance, rate);
 		enemy.speed_move = speed;
 		enemy.cost_destroy = gold;
 		enemy.damage_to_hq = toHq;
@@ -243,21 +239,19 @@ public static class Scenes
 
 	static GameObject Tower(TypeTower type, int cost, float health, float armor, float damage, float distance, float rate, GameObject ammo)
 	{
-		var tower = Unit<TowerAI>(type.ToString(), "tower", towerLayer, ammo, enemyLayer, brickLayer, rockLayer);
+		var tower = Unit<TowerAI>(type.ToString(), "tower", towerLayer, enemyLayer, ammo, health, armor, damage, distance, rate);
 		tower.type_tower = type;
 		tower.cost = cost;
-		tower.health = health;
-		tower.armor = armor;
-		tower.damage = damage;
-		tower.max_attack_distance = distance;
-		tower.shots_per_minute = rate;
 		tower.radius_range = Make("range circle", tower.gameObject, false);
 		tower.radius_range.AddComponent<SpriteRenderer>();
 		return tower.gameObject;
 	}
 
-	/// <summary>A unit prefab: a body with its collider, the turret with the gun end, and the wreck.</summary>
-	static T Unit<T>(string name, string tag, int layer, GameObject ammo, params int[] targets) where T : AI
+	/// <summary>
+	/// A unit prefab: a body with its collider, the turret with the gun end, and the wreck; it
+	/// shoots at the target layer, and at bricks and rocks.
+	/// </summary>
+	static T Unit<T>(string name, string tag, int layer, int target, GameObject ammo, float health, float armor, float damage, float distance, float rate) where T : AI
 	{
 		var body = Make(name, null, false);
 		body.tag = tag;
@@ -271,10 +265,12 @@ public static class Scenes
 		ai.destroy_sprite = Make(name + " wreck", body);
 		ai.destroy_sprite.AddComponent<SpriteRenderer>();
 		ai.ammo = ammo;
-		foreach (int target in targets)
-		{
-			ai.target_mask.value |= 1 << target;
-		}
+		ai.target_mask.value = 1 << target | 1 << brickLayer | 1 << rockLayer;
+		ai.health = health;
+		ai.armor = armor;
+		ai.damage = damage;
+		ai.max_attack_distance = distance;
+		ai.shots_per_minute = rate;
 		return ai;
 	}
 

@@ -64,7 +64,6 @@ namespace UnityEngine
 	public class SpriteRenderer : Component
 	{
 		public Color color = Color.white;
-		public Sprite sprite;
 	}
 
 	public static class Gizmos
