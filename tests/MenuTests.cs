@@ -8,7 +8,7 @@ using Object = UnityEngine.Object;
 public class MenuTests
 {
 	/// <summary>A new player's first start: the run before ends (and saves) first.</summary>
-	public static void NewStart()
+	internal static void NewStart()
 	{
 		Application.Quit();
 		PlayerPrefs.DeleteAll();
@@ -17,12 +17,12 @@ public class MenuTests
 		Host.Start();
 	}
 
-	public static string Text(string name)
+	internal static string Text(string name)
 	{
 		return GameObject.Find(name).GetComponent<Text>().text;
 	}
 
-	public static bool Shown(string name)
+	internal static bool Shown(string name)
 	{
 		return GameObject.Find(name) != null;
 	}
