@@ -7,7 +7,7 @@ using UnityEngine.Advertisements;
 /// </summary>
 public class AD : MonoBehaviour
 {
-	bool isCreated = false;
+	static bool isCreated = false;
 	
 	void Start()
 	{

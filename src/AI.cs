@@ -192,6 +192,10 @@ public class AI : MonoBehaviour
 	
 	public void SetDamage(float dmg)
 	{
+		if (current_health <= 0f)
+		{
+			return;
+		}
 		// Health is clamped at zero so the ratio used for the smoke effects never goes negative.
 		if (dmg > current_health)
 		{

@@ -28,9 +28,9 @@ public class AmmoAI : MonoBehaviour
 	protected virtual void FixedUpdate()
 	{
 		gameObject.transform.Translate(Vector2.up * speed_move * Time.fixedDeltaTime);
-		// A short 0.1 ray along world up is cast after each move to detect contact ahead of the
-		// shell.
-		r_hit = Physics2D.Raycast(gameObject.transform.position, Vector2.up, 0.1f, target_mask);
+		// A short 0.1 ray along the shell's heading is cast after each move to detect contact ahead
+		// of the shell.
+		r_hit = Physics2D.Raycast(gameObject.transform.position, gameObject.transform.TransformDirection(Vector2.up), 0.1f, target_mask);
 		if (r_hit)
 		{
 			if (r_hit.collider.gameObject.tag == target_tag)

@@ -92,9 +92,8 @@ public class EnemiesAI : AI
 	{
 		// Self-destruction comes first, but Destroy takes effect at the end of the frame, so the
 		// damage call below still runs.
-		DestroyThisUnit(); // уничтожаем сами себя
-		// Killing an enemy this way also pays its cost_destroy in gold through the override of
-		// DestroyThisUnit.
+		base.DestroyThisUnit(); // уничтожаем сами себя
+		// The base DestroyThisUnit is called, so reaching the headquarters pays no cost_destroy.
 		headquaters.GetComponent<HeadquatersAI>().SetDamage(damage_to_hq); // наносим повреждения
 		yield return new WaitForSeconds(Time.fixedDeltaTime);
 	}

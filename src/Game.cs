@@ -293,7 +293,7 @@ public class Game : MonoBehaviour
 	public static string Load(string key)
 	{
 		string result = AES.Decrypt(PlayerPrefs.GetString(AES.Encrypt(key, key), string.Empty), key);
-		if (result != null || result != string.Empty)
+		if (result != null && result != string.Empty)
 		{
 			return result;
 		}

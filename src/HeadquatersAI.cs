@@ -31,6 +31,10 @@ public class HeadquatersAI : MonoBehaviour
 	
 	public void SetDamage(float damage)
 	{
+		if (current_health <= 0)
+		{
+			return;
+		}
 		if (current_health < damage)
 		{
 			current_health = 0;

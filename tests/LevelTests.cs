@@ -82,7 +82,7 @@ public class LevelTests
 		RunUntil(() => !jeep, 10f);
 		Player.Run(0.1f);
 		Assert.Contains("hq: hq: 75%", Host.screen);
-		Assert.Contains("gold: gold: 15100", Host.screen);
+		Assert.Contains("gold: gold: 15000", Host.screen);
 	}
 
 	[Fact]
@@ -173,6 +173,10 @@ public class LevelTests
 		Assert.Empty(Object.FindObjectsOfType<AmmoAI>());
 		Fire(AmmoOf(TypeTower.MAMONT_D), GameObject.Find("Brick"), mask);
 		Assert.False(MenuTests.Shown("Brick"));
+		var passing = Object.Instantiate(AmmoOf(TypeTower.LAV), new Vector3(1.2f, 4.55f, 0f), Quaternion.AngleAxis(-90f, Vector3.forward)).GetComponent<AmmoAI>();
+		passing.target_mask.value = mask;
+		Player.Run(0.3f);
+		Assert.True(passing && passing.transform.position.x > 2.5f);
 
 		Player.LoadScene(1);
 		Fire(AmmoOf(TypeTower.T90), GameObject.Find("Brick"), mask);
