@@ -58,7 +58,7 @@ public static class Messenger
 		// to returnCall before the next handler runs.
 		var invocationList = MessengerInternal.GetInvocationList<Func<TReturn>>(eventType).Select(del => del());
 
-		foreach (var result in invocationList.Cast<TReturn>()) 
+		foreach (var result in invocationList) 
 		{
 			returnCall(result);
 		}
@@ -116,7 +116,7 @@ public static class Messenger<T>
 		// Every handler gets the same arg1; results reach returnCall one at a time, in list order.
 		var invocationList = MessengerInternal.GetInvocationList<Func<T, TReturn>>(eventType).Select( del => del(arg1));
 
-		foreach (var result in invocationList.Cast<TReturn>())
+		foreach (var result in invocationList)
 		{
 			returnCall(result);
 		}

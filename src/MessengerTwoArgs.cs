@@ -55,9 +55,9 @@ static public class Messenger<T, U>
 
         // Select is lazy, so each handler runs just before its result goes to returnCall, one
         // after another, not all first.
-        foreach (var del in MessengerInternal.GetInvocationList<Func<T, U, TReturn>>(eventType).Select(del => del(arg1, arg2)).Cast<TReturn>())
+        foreach (var result in MessengerInternal.GetInvocationList<Func<T, U, TReturn>>(eventType).Select(del => del(arg1, arg2)))
 	    {
-	        returnCall(del);
+	        returnCall(result);
 	    }
     }
 }
