@@ -236,13 +236,12 @@ public class AI : MonoBehaviour
 	
 	protected virtual void DestroyThisUnit()
 	{
-		var sprite = destroy_sprite;
 		// The wreck sprite is detached before the unit is destroyed so it outlives the unit by one
 		// second.
-		sprite.transform.parent = null;
-		sprite.SetActive(true);
+		destroy_sprite.transform.parent = null;
+		destroy_sprite.SetActive(true);
 		Destroy(gameObject);
-		Destroy(sprite, 1f);
+		Destroy(destroy_sprite, 1f);
 	}
 	
 	protected void RotationToTarget(Transform obj, Transform target) 

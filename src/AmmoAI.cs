@@ -68,10 +68,9 @@ public class AmmoAI : MonoBehaviour
 	{
 		if (smallExplosion)
 		{
-			var exp = smallExplosion;
-			exp.transform.parent = null;
-			exp.SetActive(true);
-			Destroy(exp, 1f);
+			smallExplosion.transform.parent = null;
+			smallExplosion.SetActive(true);
+			Destroy(smallExplosion, 1f);
 		}
 	}
 	

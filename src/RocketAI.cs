@@ -42,14 +42,13 @@ public class RocketAI : AmmoAI, IAmmoAI
 					audioSource.gameObject.transform.parent = null;
 					Destroy(audioSource.gameObject, 1f);
 				}
-				var b_destroy = brickDestroy;
 				// The brick effect is detached and moved to the brick before the brick and the
 				// rocket are destroyed.
-				b_destroy.transform.parent = null;
-				b_destroy.transform.position = r_hit.collider.gameObject.transform.position;
+				brickDestroy.transform.parent = null;
+				brickDestroy.transform.position = r_hit.collider.gameObject.transform.position;
 				Destroy(r_hit.collider.gameObject);
-				b_destroy.Play();
-				Destroy(b_destroy.gameObject, 0.5f);
+				brickDestroy.Play();
+				Destroy(brickDestroy.gameObject, 0.5f);
 				Destroy(gameObject);
 			}
 		}

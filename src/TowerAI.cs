@@ -35,8 +35,7 @@ public class TowerAI : AI
 	
 	int GetReserchLevel(Game.TypeReserch type_reserch)
 	{
-		int res = Game.GetCurrentLvlFromResearchKey(Game.tower_key[type_tower] + Game.reserch_key[type_reserch]);
-		return res;
+		return Game.GetCurrentLvlFromResearchKey(Game.tower_key[type_tower] + Game.reserch_key[type_reserch]);
 	}
 	
 	void UpdateSetings(ref float param, int reserch_level)

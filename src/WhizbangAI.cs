@@ -32,13 +32,12 @@ public class WhizbangAI : AmmoAI, IAmmoAI
 					audioSource.gameObject.transform.parent = null;
 					Destroy(audioSource.gameObject, 1f);
 				}
-				var b_destroy = brickDestroy;
-				b_destroy.transform.parent = null;
-				b_destroy.transform.position = r_hit.collider.gameObject.transform.position;
+				brickDestroy.transform.parent = null;
+				brickDestroy.transform.position = r_hit.collider.gameObject.transform.position;
 				// The brick is destroyed after its position has been copied to the effect.
 				Destroy(r_hit.collider.gameObject);
-				b_destroy.Play();
-				Destroy(b_destroy.gameObject, 0.5f);
+				brickDestroy.Play();
+				Destroy(brickDestroy.gameObject, 0.5f);
 				Destroy(gameObject);
 			}
 		}
