@@ -62,7 +62,7 @@ public class Game : MonoBehaviour
 	/// <summary>
 	/// The gold pack is stored encrypted with the GOLD key and read back through free_gold_pack.
 	/// </summary>
-	static string _free_gold_pack = BSF.Encrypt("7000", "GOLD");
+	static string _free_gold_pack = BSF.Encrypt("7000", keyGolg);
 	
 	void Awake()
 	{	

@@ -122,8 +122,7 @@ public class GameUI : MonoBehaviour {
 			// 4 → 14 stars); replays pay 1.
 			if (Game.opening_level+ 1 == Game.current_scene) 
 			{
-				var c = Mathf.RoundToInt( Game.current_scene * 3.415f);
-				ShowEndLevelInfo(hqAI, c);
+				ShowEndLevelInfo(hqAI, Mathf.RoundToInt(Game.current_scene * Game.starsMultipler));
 			}
 			else
 			{
@@ -168,9 +167,9 @@ public class GameUI : MonoBehaviour {
 		switch (time_scale) 
 		{
 		case 1:
-			time_scale = 2;
+			time_scale = time_scaler;
 			break;
-		case 2:
+		case time_scaler:
 			time_scale = 1;
 			break;
 		default:
