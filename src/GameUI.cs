@@ -27,7 +27,7 @@ public class GameUI : MonoBehaviour {
 	private float timer_to_win = 3.0f;
 
 	private int count_all_waves;
-	private int left_waves;
+	private int shown_wave;
 
 	private const int time_scaler = 2;
 	public Image imagePause, imagePlay;
@@ -58,7 +58,7 @@ public class GameUI : MonoBehaviour {
 	{
 		time_scale_text.text = string.Format("speed: x{0}", time_scale);
 		int wave_sum = 0;
-		left_waves = 0;
+		shown_wave = 0;
 		// The shown wave is one past the sum of every spawner's current index, capped at the
 		// total. Two spawners at index 1 and 2 with 10 waves in all show "wave: 4/10".
 		foreach (SpawnManager spawn in spawnList)
@@ -66,14 +66,14 @@ public class GameUI : MonoBehaviour {
 			wave_sum += spawn.index_current_wave;
 			if (wave_sum < count_all_waves) 
 			{
-				left_waves = wave_sum + 1;
+				shown_wave = wave_sum + 1;
 			}
 			else
 			{
-				left_waves = count_all_waves;
+				shown_wave = count_all_waves;
 			}
 		}
-		current_wave.text = string.Format ("wave: {0}/{1}", left_waves, count_all_waves);
+		current_wave.text = string.Format ("wave: {0}/{1}", shown_wave, count_all_waves);
 		gold.text = string.Format("gold: {0}", Game.gold);
 	}
 
