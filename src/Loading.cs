@@ -20,7 +20,7 @@ public class Loading : MonoBehaviour {
 		if (loading) 
 		{
 			// At scene 0 or below, isLastLevel picks "TO BE CONTINUED"; otherwise plain "LOADING".
-			if (Game.current_scene > 0 && Game.current_scene != 0) 
+			if (Game.current_scene > 0) 
 			{
 				s = string.Format ("LEVEL {0}\n\nLOADING", Game.current_scene.ToString ());
 			} 
